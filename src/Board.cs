@@ -294,7 +294,7 @@ public class Board : MonoBehaviour
         {
             return true;
         }
-        else if (field.Area1 != Area.FILLED && GamePieceRotation.GetOppositeArea(field.Area1) == position.Area)
+        else if (field.Piece2 == null && field.Area1 != Area.FILLED && GamePieceRotation.GetOppositeArea(field.Area1) == position.Area)
         {
             return true;
         }

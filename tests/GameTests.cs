@@ -159,4 +159,26 @@ public class GameTests
         Assert.Null(Field("Table", 3, 1).Piece1);
         Assert.Equal(1, piece.Rotation.ClockwiseRotations);
     }
+
+    [Fact]
+    public void TwoTrianglesShareASquareButAThirdIsRefused()
+    {
+        var moves = new[]
+        {
+            ("Pieces/1x2", GamePieceRotation.DEFAULT, 3, 0),
+            ("Pieces/t-2x2", GamePieceRotation.DEFAULT, 3, 2),
+            ("Pieces/t-2x2", GamePieceRotation.CW_180, 4, 3),
+            ("Pieces/1x1", GamePieceRotation.DEFAULT, 4, 4)
+        };
+        foreach (var (prefab, rotation, x, y) in moves)
+        {
+            GamePiece piece = GamePiece.InstantiatePiece(prefab, Player.LEFT, rotation);
+            Assert.True(Table.CanPlacePieceAt(piece, new Board.Coordinate(x, y), Player.LEFT));
+            Table.PlacePiece(piece, new Board.Coordinate(x, y));
+        }
+        Assert.NotNull(Field("Table", 3, 3).Piece2);
+
+        GamePiece third = GamePiece.InstantiatePiece("Pieces/t-2x2", Player.LEFT, GamePieceRotation.CW_180);
+        Assert.False(Table.CanPlacePieceAt(third, new Board.Coordinate(3, 4), Player.LEFT));
+    }
 }
