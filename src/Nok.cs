@@ -55,9 +55,8 @@ public class Nok : MonoBehaviour
                         var bpos = new Vector2(hit.point.x - bounds.min.x, hit.point.z - bounds.min.z);
 
                         // Shifts the hit point so the click lands on the piece's centre rather
-                        // than its anchor square. LiftSelectedPiece removes the piece from its
-                        // board here, before the move is known to succeed.
-                        bpos -= board.GetCenter(LiftSelectedPiece().CurrentPositions(new Board.Coordinate(0, 0))) - new Vector2(0.5f, 0.5f);
+                        // than its anchor square.
+                        bpos -= board.GetCenter(SelectedPiece.CurrentPositions(new Board.Coordinate(0, 0))) - new Vector2(0.5f, 0.5f);
                             
                         var pos = board.SelectedPosition(bpos);
                         if (MoveSelectedPiece(board, pos.Coordinate))

@@ -119,6 +119,7 @@ public class GameTests
         GamePiece piece = Nok.SelectedPiece;
         Assert.NotNull(piece);
         Assert.Null(Field("Table", 3, 3).Piece1);
+        Assert.Same(piece, Field("Tray Left", 0, 0).Piece1);
 
         Play(OnTable(0, 0));
         Assert.Same(piece, Field("Table", 0, 0).Piece1);
