@@ -263,7 +263,10 @@ public class Board : MonoBehaviour
                 if (field.Piece1 == piece)
                 {
                     removed = true;
-                    field.Piece1 = null;
+                    // The other half, if held, moves up so that Area1 keeps recording Piece1's area.
+                    field.Piece1 = field.Piece2;
+                    field.Area1 = GamePieceRotation.GetOppositeArea(field.Area1);
+                    field.Piece2 = null;
                 }
                 if (field.Piece2 == piece)
                 {

@@ -181,5 +181,10 @@ public class GameTests
 
         GamePiece third = GamePiece.InstantiatePiece("Pieces/t-2x2", Player.LEFT, GamePieceRotation.CW_180);
         Assert.False(Table.CanPlacePieceAt(third, new Board.Coordinate(3, 4), Player.LEFT));
+
+        // Without the triangle stored first, (3, 3) still holds the other half.
+        Table.RemovePiece(Field("Table", 3, 3).Piece1);
+        GamePiece square = GamePiece.InstantiatePiece("Pieces/1x1", Player.LEFT, GamePieceRotation.DEFAULT);
+        Assert.False(Table.CanPlacePieceAt(square, new Board.Coordinate(3, 3), Player.LEFT));
     }
 }
