@@ -142,9 +142,9 @@ public class GamePiece : MonoBehaviour
         {
             Ray inputRay = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;
-            Physics.Raycast(inputRay, out hit, 100, ~(1 << 8));
+            // A missed raycast leaves the piece where it is.
+            if (!Physics.Raycast(inputRay, out hit, 100, ~(1 << 8))) return null;
 
-            // A missed raycast leaves hit at default, putting the piece near the world origin.
             return hit.point + new Vector3(0, 0.4f, 0);
         }
 
