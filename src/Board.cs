@@ -184,9 +184,9 @@ public class Board : MonoBehaviour
     /// </summary>
     public virtual bool PlaceInitialPiece(GamePiece piece, Coordinate coord)
     {
-        var r = PlacePiece(piece, coord);
-        if (r) piece.TeleportToDestination();
-        return r;
+        var placed = PlacePiece(piece, coord);
+        if (placed) piece.TeleportToDestination();
+        return placed;
     }
 
     /// <summary>
@@ -322,10 +322,10 @@ public class Board : MonoBehaviour
         return null;
     }
 
-    public virtual bool CoordValid(Coordinate position)
+    public virtual bool CoordValid(Coordinate coordinate)
     {
-        return position.X >= 0 && position.X < Fields.GetLength(0) &&
-               position.Y >= 0 && position.Y < Fields.GetLength(1);
+        return coordinate.X >= 0 && coordinate.X < Fields.GetLength(0) &&
+               coordinate.Y >= 0 && coordinate.Y < Fields.GetLength(1);
     }
 
     /// <summary>
