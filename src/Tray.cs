@@ -17,27 +17,27 @@ public class Tray : Board
     /// </summary>
     public void FillDefaultTray(Player player, bool mirrorX, bool mirrorY)
     {
-        int a = mirrorX ? -1 : 1;
-        int b = mirrorY ? -1 : 1;
-        int c = mirrorX ? 7 : 0;
-        int d = mirrorY ? 3 : 0;
+        int stepX = mirrorX ? -1 : 1;
+        int stepY = mirrorY ? -1 : 1;
+        int startX = mirrorX ? 7 : 0;
+        int startY = mirrorY ? 3 : 0;
 
         //1x1
-        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(c + 0*a, d + 0*b));
-		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(c + 1*a, d + 0*b));
-		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(c + 0*a, d + 1*b));
-		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(c + 1*a, d + 1*b));
+        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 0*stepX, startY + 0*stepY));
+		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 1*stepX, startY + 0*stepY));
+		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 0*stepX, startY + 1*stepY));
+		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x1", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 1*stepX, startY + 1*stepY));
 		//1x2
-        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x2", player, GamePieceRotation.DEFAULT), new Coordinate(c + 2*a, d + 0*b));
-        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x2", player, GamePieceRotation.DEFAULT), new Coordinate(c + 7*a, d + 0*b));
+        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x2", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 2*stepX, startY + 0*stepY));
+        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/1x2", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 7*stepX, startY + 0*stepY));
 		//4x2
-        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/4x2", player, GamePieceRotation.DEFAULT), new Coordinate(c + 3*a, d + 0*b));
-       PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/4x2", player, GamePieceRotation.DEFAULT), new Coordinate(c + 4*a, d + 2*b));
+        PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/4x2", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 3*stepX, startY + 0*stepY));
+       PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/4x2", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 4*stepX, startY + 2*stepY));
 		//2x2
-		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.DEFAULT), new Coordinate(c + 0*a, d + 2*b));
-		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.DEFAULT), new Coordinate(c + 2*a, d + 2*b));
-		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.CW_180), new Coordinate(c + 1*a, d + 3*b));
-		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.CW_180), new Coordinate(c + 3*a, d + 3*b));
+		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 0*stepX, startY + 2*stepY));
+		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.DEFAULT), new Coordinate(startX + 2*stepX, startY + 2*stepY));
+		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.CW_180), new Coordinate(startX + 1*stepX, startY + 3*stepY));
+		PlaceInitialPiece(GamePiece.InstantiatePiece("Pieces/t-2x2", player, GamePieceRotation.CW_180), new Coordinate(startX + 3*stepX, startY + 3*stepY));
     }
 
 	/// <summary>
