@@ -45,8 +45,7 @@ public class Nok : MonoBehaviour
 
                 if (hit.collider != null)
                 {
-                    GameObject gameObject = hit.collider.gameObject;
-                    Board board = gameObject.GetComponent("Board") as Board;
+                    Board board = hit.collider.gameObject.GetComponent("Board") as Board;
 
                     if (board != null)
                     {
@@ -77,8 +76,7 @@ public class Nok : MonoBehaviour
 
                 if (hit.collider != null)
                 {
-                    GameObject gameObject = hit.collider.gameObject;
-                    GamePiece piece = gameObject.GetComponent("GamePiece") as GamePiece;
+                    GamePiece piece = hit.collider.gameObject.GetComponent("GamePiece") as GamePiece;
 
                     // piece.Board must be set; a piece never placed would throw here.
                     if (piece.Board.CanRemovePiece(piece, CurrentPlayer))
